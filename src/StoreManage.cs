@@ -1,0 +1,9 @@
+using UnityEngine;
+using KBEngine;
+
+public class StoreManage : MonoBehaviour
+{
+    public void OnPurchaseComplete(string powerStr)
+    {
+    }
+}
