@@ -5,5 +5,6 @@ public class StoreManage : MonoBehaviour
 {
     public void OnPurchaseComplete(string powerStr)
     {
+        KBEngine.Event.fireIn("onPurchaseComplete", powerStr);
     }
 }

@@ -1,0 +1,8 @@
+/// <summary>
+/// 声音类型
+/// </summary>
+public enum AudioType
+{
+    Music,
+    SoundEffect
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 对战状态
+/// </summary>
+public enum GameStatus
+{
+    Start,
+    Update,
+    End
+}
