@@ -69,7 +69,7 @@ public static class Host
         while (!Engine.Quit && (line = Console.ReadLine()) != null)
         {
             try { Run(line); }
-            catch (NullReferenceException) { Console.WriteLine("no active object for: " + line); }
+            catch (Exception e) when (e is NullReferenceException || e is FormatException || e is ArgumentException) { Console.WriteLine("cannot run: " + line); }
         }
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
         }
 
         public void SetInteger(string parameter, int value) { (integers = integers ?? new Dictionary<string, int>())[parameter] = value; }
-        public int GetInteger(string parameter) { return integers != null && integers.TryGetValue(parameter, out int v) ? v : 0; }
 
         public void SetTrigger(string trigger)
         {

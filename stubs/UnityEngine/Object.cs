@@ -23,8 +23,8 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Object other ? this == other : base.Equals(o); }
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public static void Destroy(Object o) { Engine.Destroy(o as GameObject ?? (o as Component)?.gameObject); }
-        public static void DontDestroyOnLoad(Object o) { ((o as GameObject) ?? ((Component)o).gameObject).kept = true; }
+        public static void Destroy(Object o) { Engine.Destroy((GameObject)o); }
+        public static void DontDestroyOnLoad(Object o) { ((GameObject)o).kept = true; }
         public static T[] FindObjectsOfType<T>() where T : Component
         {
             return Engine.Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
@@ -43,7 +43,6 @@ namespace UnityEngine
         bool active = true;
         public int layer;
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject(string name, params Type[] types)
         {
@@ -78,7 +77,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-        public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
 
         public static GameObject Find(string path)
         {
@@ -180,7 +178,7 @@ namespace UnityEngine
             deltaTime = 1f / 30;
             time += deltaTime;
             List<Component> all = Live.ToList().SelectMany(g => g.components.ToList()).ToList();
-            foreach (Component c in all.Where(Running).Where(c => !c.started).ToList())
+            foreach (Component c in all.Where(c => !c.started && Running(c)))
             {
                 c.started = true;
                 Send(c, "Start");

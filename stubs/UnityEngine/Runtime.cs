@@ -14,7 +14,7 @@ namespace UnityEngine
         public static float time { get { return (float)Engine.time; } }
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
