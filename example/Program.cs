@@ -2,7 +2,6 @@
 // game time. Tests drive the game through the same Host.
 using System;
 using System.Globalization;
-using System.Linq;
 using KBEngine;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -21,12 +20,10 @@ public static class Host
         Engine.Frame();
     }
 
-    static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
-
-    /// <summary>The active T named NAME, or at the path NAME.</summary>
+    /// <summary>The T on the active object named NAME, or at the path NAME.</summary>
     public static T Find<T>(string name) where T : Component
     {
-        return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => ("/" + PathOf(c.transform)).EndsWith("/" + name));
+        return GameObject.Find(name)?.GetComponent<T>();
     }
 
     public static void Run(string line)

@@ -177,7 +177,7 @@ namespace UnityEngine
         {
             deltaTime = 1f / 30;
             time += deltaTime;
-            List<Component> all = Live.ToList().SelectMany(g => g.components.ToList()).ToList();
+            List<Component> all = Live.SelectMany(g => g.components.ToList()).ToList();
             foreach (Component c in all.Where(c => !c.started && Running(c)))
             {
                 c.started = true;
@@ -232,7 +232,6 @@ namespace UnityEngine
             foreach (Component c in g.components.ToList()) Wake(c);
             foreach (Transform child in g.transform.children.ToList()) if (child.gameObject.activeInHierarchy) Wake(child.gameObject);
         }
-
 
         internal static void Wake(Component c)
         {
@@ -308,13 +307,7 @@ namespace UnityEngine
             to.localPosition = from.localPosition; to.localRotation = from.localRotation; to.localScale = from.localScale;
             map[original] = copy;
             map[from] = to;
-            foreach (Component c in original.components.Where(c => !(c is Transform)))
-            {
-                Component n = (Component)Activator.CreateInstance(c.GetType());
-                n.gameObject = copy;
-                copy.components.Add(n);
-                map[c] = n;
-            }
+            foreach (Component c in original.components.Where(c => !(c is Transform))) map[c] = copy.AddComponent(c.GetType());
             foreach (Transform child in from.children) Clone(child.gameObject, to, map);
             copy.awake = true;
             return copy;
