@@ -20,6 +20,11 @@ public class Avatar : KBEngine.Entity
         KBEngine.Event.registerIn("onPurchaseComplete", this, "onPurchaseComplete");
         KBEngine.Event.registerIn("reqSelfRanking", this, "reqSelfRanking");  
     }
+
+    public override void onDestroy()
+    {
+        KBEngine.Event.deregisterIn(this);
+    }
     
     public void onAvatarInfo(System.Object avatarInfo)
     {

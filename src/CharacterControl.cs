@@ -164,7 +164,7 @@ public class CharacterControl : MonoBehaviour
     {
         isCheckEnemy = false;
         Collider[] cols = Physics.OverlapBox(center.position, halfExtents, center.rotation);
-        for (int i = 0; i < cols.Length; i++)
+        for (int i = 0; i < cols.Length && !isCheckEnemy; i++)
         {
             // Colliders sit on child objects, so the root is compared with the opponent.
             OnCharacterCollision(GetRootLevelObject(cols[i].transform));

@@ -57,4 +57,9 @@ public class ConnectedStatus : MonoBehaviour
             OnDisconnected();
         }
     }
+
+    void OnDestroy()
+    {
+        KBEngine.Event.deregisterOut(this);
+    }
 }

@@ -33,4 +33,9 @@ public class World : MonoBehaviour
         // The server direction is reordered (y, z, x) into Unity Euler angles.
         ge.eulerAngles = new Vector3(entity.direction.y, entity.direction.z, entity.direction.x);
     }
+
+    void OnDestroy()
+    {
+        Event.deregisterOut(this);
+    }
 }

@@ -244,6 +244,8 @@ public class JobTests : Play
         Assert.Equal("MainScenes", Engine.Scene);
         Assert.Equal("游客1", AvatarInfo.name);
         Assert.Equal(5, Host.Find<Transform>("Scroll/Panel/Grid").childCount);
+        Run("disconnect", "wait 1");
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<Button>(), b => b.name == "ReconnectBtn");
     }
 
     [Fact]

@@ -25,7 +25,7 @@ namespace KBEngine
         public static void registerIn(string eventname, object obj, string funcname) { Register(ins, eventname, obj, funcname); }
         public static void registerOut(string eventname, object obj, string funcname) { Register(outs, eventname, obj, funcname); }
         public static void deregisterOut(object obj) { foreach (var list in outs.Values) list.RemoveAll(l => l.Key == obj); }
-        internal static void deregisterIn(object obj) { foreach (var list in ins.Values) list.RemoveAll(l => l.Key == obj); }
+        public static void deregisterIn(object obj) { foreach (var list in ins.Values) list.RemoveAll(l => l.Key == obj); }
 
         /// <summary>From the game to the client: handled at once.</summary>
         public static void fireIn(string eventname, params object[] args) { Call(ins, eventname, args); }
@@ -68,6 +68,9 @@ namespace KBEngine
 
         public virtual void __init__() { }
 
+        /// <summary>The client dropped this entity.</summary>
+        public virtual void onDestroy() { }
+
         /// <summary>Calls the method of that name on this entity's base on the server.</summary>
         public void baseCall(string methodname, params object[] arguments) { GameServer.instance.Call(methodname, arguments); }
     }
@@ -107,7 +110,7 @@ namespace KBEngine
         /// <summary>Ends the connection and drops the entities; only a drop by the server is told to the game.</summary>
         internal void Disconnect(bool byServer)
         {
-            foreach (Entity entity in entities.Values) Event.deregisterIn(entity);
+            foreach (Entity entity in entities.Values) entity.onDestroy();
             entities.Clear();
             if (byServer) Event.fireOut("onDisconnected");
             else GameServer.instance.Drop(this);
@@ -124,8 +127,8 @@ namespace KBEngine
         void OnDestroy()
         {
             KBEngineApp.app.Disconnect(false);
+            Event.deregisterIn(KBEngineApp.app);
             KBEngineApp.app = null;
-            Event.clear();
         }
     }
 }
