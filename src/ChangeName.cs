@@ -14,10 +14,10 @@ public class ChangeName : MonoBehaviour
         inputField = transform.Find("InputField").GetComponent<InputField>();
         defineBtn = transform.Find("DefineBtn").GetComponent<Button>();
 
-        defineBtn.onClick.AddListener(DefineChagneName);
+        defineBtn.onClick.AddListener(DefineChangeName);
     }
 
-    void DefineChagneName()
+    void DefineChangeName()
     {
         if (inputField.text == string.Empty)
         {
