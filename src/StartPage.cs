@@ -37,9 +37,9 @@ public class StartPage : MonoBehaviour
 
     public void OnAvatarInfo(object avatarInfo)
     {
-        Dictionary<string, object> avatarInfoList = (Dictionary<string, object>)avatarInfo;
-        AvatarInfo.name = avatarInfoList["name"].ToString();
-        AvatarInfo.level = (int)avatarInfoList["level"];
+        Dictionary<string, object> avatarInfoDic = (Dictionary<string, object>)avatarInfo;
+        AvatarInfo.name = avatarInfoDic["name"].ToString();
+        AvatarInfo.level = (int)avatarInfoDic["level"];
         SceneManager.LoadScene("MainScenes");
     }
 
