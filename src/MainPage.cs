@@ -72,7 +72,6 @@ public class MainPage : MonoBehaviour
         StartCoroutine(DelayToInvoke.DelayToInvokeDo(delegate ()
         {
             AvatarInfo.enemyInfo = (Dictionary<string, object>)enemyInfo;
-            int level = (int)AvatarInfo.enemyInfo["level"] / 10;
             GameManage.firstRound = true;
             SceneManager.LoadScene("BattleScenes");
         }, Random.Range(1, 5)));
