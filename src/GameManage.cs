@@ -20,8 +20,7 @@ public class GameManage : MonoBehaviour
 
     void Awake()
     {
-        // firstRound is never set to true, so the score is reset only where other code sets that
-        // flag.
+        // MainPage sets firstRound when a match is found, so the score is reset once per match.
         if (firstRound)
         {
             score = new int[2];
